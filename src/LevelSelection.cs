@@ -36,9 +36,8 @@ public class LevelSelection : MonoBehaviour
 		btnList [0].interactable = true;
 
 		// UNLOCK_LEVEL is a count, not an index: a value of 3 enables buttons 0 to 2. A value
-		// larger than btnList.Count throws an out-of-range exception here, which stops the rest of
-		// Start.
-		for (int i =0 ;i <PlayerPrefs.GetInt("UNLOCK_LEVEL",0);i++)
+		// larger than btnList.Count (21 after finishing level 20) enables every button.
+		for (int i =0 ;i <PlayerPrefs.GetInt("UNLOCK_LEVEL",0) && i < btnList.Count;i++)
                       btnList [i].interactable = true;
 	
 	}

@@ -206,8 +206,7 @@ public class settting : MonoBehaviour
         // stop on its first tick.
         FinishPoint.isLevelCompleted = false;
 
-        // Only levels 1 to 12 are mapped. For higher levels this only shows the loading image and
-        // reloads nothing.
+        // Each level 1 to 20 reloads its own stage.
         if (LevelSelection.levelInfo.LevelNumber == 1)
         {
             SceneManager.LoadScene("Stage01");
@@ -266,6 +265,38 @@ public class settting : MonoBehaviour
         {
             SceneManager.LoadScene("Stage12");
 
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 13)
+        {
+            SceneManager.LoadScene("Stage13");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 14)
+        {
+            SceneManager.LoadScene("Stage14");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 15)
+        {
+            SceneManager.LoadScene("Stage15");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 16)
+        {
+            SceneManager.LoadScene("Stage16");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 17)
+        {
+            SceneManager.LoadScene("Stage17");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 18)
+        {
+            SceneManager.LoadScene("Stage18");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 19)
+        {
+            SceneManager.LoadScene("Stage19");
+        }
+        else if (LevelSelection.levelInfo.LevelNumber == 20)
+        {
+            SceneManager.LoadScene("Stage20");
         }
     }
 

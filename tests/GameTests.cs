@@ -117,6 +117,17 @@ public class GameTests
 	}
 
 	[Fact]
+	public void FinishingLevelTwentyLeavesEveryLevelOpen ()
+	{
+		ToStage (20, 1);
+		string played = Play ("finish", "wait 2", "BtnNext");
+		Assert.Equal (21, PlayerPrefs.GetInt ("UNLOCK_LEVEL", 0));
+		Assert.Equal ("LevelSelection", Scene ());
+		Assert.DoesNotContain ("Exception", played);
+		Assert.True (Obj ("level 20").GetComponent<UnityEngine.UI.Button> ().interactable);
+	}
+
+	[Fact]
 	public void CarSelectionStartSetsTheUnlockFlagsOfTheLevel ()
 	{
 		PlayerPrefs.SetInt ("UNLOCK_LEVEL", 10);
@@ -241,6 +252,16 @@ public class GameTests
 		Assert.False (FinishPoint.isLevelCompleted);
 		Assert.Equal ("MainScene", Scene ());
 		Assert.Equal (1, UnityEngine.Time.timeScale);
+	}
+
+	[Fact]
+	public void RestartReloadsTheHigherLevels ()
+	{
+		ToStage (13, 1);
+		Play ("wait 3", "BtnRestart");
+		Assert.Equal ("Stage13", Scene ());
+		Assert.Equal ("500", TimeShown ());
+		Assert.False (Obj ("loading image").activeSelf);
 	}
 
 	[Fact]
