@@ -32,8 +32,8 @@ public class StageOne : MonoBehaviour
 			if (btnSetting != null)
 				btnSetting.interactable = false;
 
-			// blastDone keeps a second contact from spawning more explosions. Power is still cut
-			// and GameOver is scheduled again on every contact.
+			// blastDone keeps a second contact from spawning more explosions or scheduling GameOver
+			// again. Power is still cut on every contact.
 			if (!blastDone) {
 				GameObject blastSound = Instantiate (Resources.Load<GameObject> ("bastSound"));
 				blastSound.GetComponent<AudioSource>().Play ();
@@ -46,10 +46,9 @@ public class StageOne : MonoBehaviour
 					carFire.transform.SetParent (GameObject.Find ("CarAxisFix").gameObject.transform);
 					carFire.transform.localPosition = new Vector3 (0.14f, 0.55f, -1.82f);
 				}
-				
+				Invoke ("GameOver", 3f);
 			}
 			GameObject.Find ("StuntCar02_Rigged").GetComponent<vehicleController> ().horsepower = 0;
-			Invoke ("GameOver", 3f);
 		}
 	}
 
