@@ -53,7 +53,7 @@ public class FinishPoint : MonoBehaviour {
 			GameObject.Find ("PowerCar physics").GetComponent<Rigidbody> ().isKinematic = true;
 
 			if (!isCollisionDone) {
-				GameObject cl = (GameObject)Instantiate (Resources.Load<GameObject> ("Fireworks"), GameObject.FindWithTag ("MainCamera").transform);
+				GameObject cl = Instantiate (Resources.Load<GameObject> ("Fireworks"), GameObject.FindWithTag ("MainCamera").transform);
 				cl.transform.localPosition = new Vector3 (1.78f, 0.4f, 1.15f);
 
 				isCollisionDone = true;

@@ -38,12 +38,12 @@ public class StageOne : MonoBehaviour
 				GameObject blastSound = Instantiate (Resources.Load<GameObject> ("bastSound"));
 				blastSound.GetComponent<AudioSource>().Play ();
 				blastDone = true;
-				GameObject blast = Instantiate (Resources.Load<GameObject> ("BasicExplosion 1"), other.gameObject.transform.position, Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load<GameObject> ("BasicExplosion 1"), other.gameObject.transform.position, Quaternion.identity);
 				// The fire effect is only added for car 1, with an offset chosen to fit that
 				// model.
 				if (LevelSelection.levelInfo.SelectedCar == 1) {
 					GameObject carFire = Instantiate (Resources.Load<GameObject> ("FireCar 1"));
-					carFire.transform.SetParent (GameObject.Find ("CarAxisFix").gameObject.transform);
+					carFire.transform.SetParent (GameObject.Find ("CarAxisFix").transform);
 					carFire.transform.localPosition = new Vector3 (0.14f, 0.55f, -1.82f);
 				}
 				Invoke ("GameOver", 3f);

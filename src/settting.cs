@@ -84,25 +84,25 @@ public class settting : MonoBehaviour
 			// The arrow is parented under the object named PowerCar; cars 3 and 4 use a higher
 			// offset than cars 1 and 2. If no car was chosen, no arrow is made and Update skips
 			// it.
-			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false) as GameObject;
+			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false);
 			arrow.transform.localPosition = new Vector3 (0.107f, 1.505f, -2.029f);
         }
 
 		if (LevelSelection.levelInfo.SelectedCar == 2)
 		{
-			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false) as GameObject;
+			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false);
 			arrow.transform.localPosition = new Vector3 (0.107f, 1.505f, -2.029f);
 		}
 
 		if (LevelSelection.levelInfo.SelectedCar == 3)
 		{
-			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false) as GameObject;
+			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false);
 			arrow.transform.localPosition = new Vector3 (-0.086f, 2.112f, -2.196f);
 		}
 		
 		if (LevelSelection.levelInfo.SelectedCar == 4)
 		{
-			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false) as GameObject;
+			arrow = Instantiate (Resources.Load<GameObject> ("arrow"),GameObject.Find ("PowerCar").transform, false);
 			arrow.transform.localPosition = new Vector3 (-0.086f, 2.112f, -2.196f);
 		}
     }
