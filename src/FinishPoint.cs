@@ -12,7 +12,7 @@ public class FinishPoint : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Static, so it is reset on each scene load, allowing one ad per load.
+		// Static, so it is cleared here on each scene load, allowing one ad per load.
 		isAdShowed = false;
 	}
 	

@@ -24,8 +24,6 @@ public class LevelSelection : MonoBehaviour
 
 	void Start ()
 	{
-		// DorbeVan is shown here with a banner position argument; its behaviour is not in these
-		// files.
 		DorbeVan.ShowAddBanner (DorbeVan.TeldetixAdPostion.BannerBottom);
 
 		// Every button starts locked, then unlocking is driven only by the saved count.
