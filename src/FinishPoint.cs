@@ -53,8 +53,8 @@ public class FinishPoint : MonoBehaviour {
 			GameObject.Find ("PowerCar physics").GetComponent<Rigidbody> ().isKinematic = true;
 
 			if (!isCollisionDone) {
-				GameObject cl = Instantiate (Resources.Load<GameObject> ("Fireworks"), GameObject.FindWithTag ("MainCamera").transform);
-				cl.transform.localPosition = new Vector3 (1.78f, 0.4f, 1.15f);
+				GameObject fireworks = Instantiate (Resources.Load<GameObject> ("Fireworks"), GameObject.FindWithTag ("MainCamera").transform);
+				fireworks.transform.localPosition = new Vector3 (1.78f, 0.4f, 1.15f);
 
 				isCollisionDone = true;
 			}
@@ -63,8 +63,8 @@ public class FinishPoint : MonoBehaviour {
 	
 	//SHOW LEVEL COMPLETED WINDOW
 	void ShowLevelCompletedWindow(){
-		GameObject cl = GameObject.Instantiate (Resources.Load<GameObject> ("btnClick"));
-		cl.GetComponent<AudioSource> ().Play ();
+		GameObject btnClicked = GameObject.Instantiate (Resources.Load<GameObject> ("btnClick"));
+		btnClicked.GetComponent<AudioSource> ().Play ();
 
 		levelCompletedWindow.SetActive (true);
 	}

@@ -19,8 +19,8 @@ public class FireEmitter : MonoBehaviour
 	void OnCollisionEnter(Collision collision){
 		// Each car part that hits spawns its own sound. The static flag is never cleared here.
 		if(collision.collider.gameObject.name == "StuntCar02_Rigged physics" || collision.collider.gameObject.name == "colLB" || collision.collider.gameObject.name == "colLF" || collision.collider.gameObject.name == "colRB" || collision.collider.gameObject.name == "colRF" || collision.collider.gameObject.name == "colBody"){
-			GameObject cl = GameObject.Instantiate (Resources.Load<GameObject> ("bastSound"));
-			cl.GetComponent<AudioSource> ().Play ();
+			GameObject blastSound = GameObject.Instantiate (Resources.Load<GameObject> ("bastSound"));
+			blastSound.GetComponent<AudioSource> ().Play ();
 			
 			isCollidedWithFire = true;
 		}
